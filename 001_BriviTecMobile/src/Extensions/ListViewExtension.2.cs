@@ -8,7 +8,7 @@ namespace BriviTec.Mobile.Extensions
     /// <summary>
     /// Extensions for ListViews
     /// </summary>
-    public static class ListViewExtension
+    public static partial class ListViewExtension
     {
         /// <summary>
         /// Deselects an item selected in the <see cref="ListView"/>

@@ -6,7 +6,7 @@ using Xamarin.Forms;
 
 namespace BriviTec.Mobile.Extensions
 {
-    public static class ListViewExtension
+    public static partial class ListViewExtension
     {
         /// <summary>
         /// Every ItemAppearing event scrolls the list back to its first item and clears the

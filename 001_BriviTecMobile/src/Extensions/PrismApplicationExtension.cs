@@ -1,6 +1,5 @@
 using BriviTec.Mobile.Mappers;
 using BriviTec.Mobile.Settings.Interfaces;
-using Prism.Events;
 using System;
 
 namespace BriviTec.Mobile.Extensions

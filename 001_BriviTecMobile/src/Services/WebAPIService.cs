@@ -1,5 +1,7 @@
+using BriviTec.Mobile.Constants;
 using BriviTec.Mobile.Services.Interfaces;
 using Newtonsoft.Json;
+using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -10,7 +12,12 @@ namespace BriviTec.Mobile.Services
 {
     public class WebApiService : IWebApiService
     {
-        private const string WEBMETHODS_BASE_URL = "https://payments.example/api/records/";
+        /// <summary>
+        /// The PNF_API_BASE_URI environment variable, when set, replaces the base, so a run can
+        /// point the app at another server.
+        /// </summary>
+        private static string WEBMETHODS_BASE_URL
+            => Environment.GetEnvironmentVariable("PNF_API_BASE_URI") ?? ApiConstants.BaseUri;
 
         /// <summary>
         /// One handler is shared by every HttpClient this service creates.
@@ -33,7 +40,7 @@ namespace BriviTec.Mobile.Services
             {
                 var content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
 
-                var response = await client.PostAsync($"{WEBMETHODS_BASE_URL}/{methodName}{param ?? string.Empty}",
+                var response = await client.PostAsync($"{WEBMETHODS_BASE_URL}{methodName}{param ?? string.Empty}",
                     content);
                 // The status code is not inspected. Whatever body comes back is read as JSON into
                 // T.
@@ -51,7 +58,7 @@ namespace BriviTec.Mobile.Services
             using (var client = GetHttpClient())
             {
                 // A null param interpolates as empty text.
-                var response = await client.GetAsync($"{WEBMETHODS_BASE_URL}/{methodName}{param}");
+                var response = await client.GetAsync($"{WEBMETHODS_BASE_URL}{methodName}{param}");
 
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))
@@ -91,7 +98,7 @@ namespace BriviTec.Mobile.Services
         {
             using (var client = GetHttpClient())
             {
-                var response = await client.PostAsync($"{WEBMETHODS_BASE_URL}/{methodName}{param ?? string.Empty}",
+                var response = await client.PostAsync($"{WEBMETHODS_BASE_URL}{methodName}{param ?? string.Empty}",
                     new ByteArrayContent(payload));
                 using (var stream = await response.Content.ReadAsStreamAsync())
                 using (var streamReader = new StreamReader(stream))

@@ -26,20 +26,40 @@ namespace BriviTec.Mobile.Views
         {
             base.OnAppearing();
             // Runs on every appearance, so the focus handlers below are attached again each time
-            // and are never detached.
+            // and are never detached; the upper-casing handler is detached on disappearing.
             SetObservables();
+            SetFocusWhenAppearing();
 
             UIHelper.AdjustPosition(MainGrid);
+        }
+
+        private void SetFocusWhenAppearing()
+        {
+            UsernameEntry.Focus();
+        }
+
+        private void UsernameEntry_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            // Unsubscribe before assigning Text, because setting Text raises TextChanged again and
+            // would re-enter this handler.
+            UsernameEntry.TextChanged -= UsernameEntry_TextChanged;
+            UsernameEntry.Text = e.NewTextValue.ToUpper();
+            UsernameEntry.TextChanged += UsernameEntry_TextChanged;
         }
 
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
             EventSubscriptions.Clear();
+            // Pairs with the subscription in SetObservables, so a reappearing page never adds a
+            // second handler.
+            UsernameEntry.TextChanged -= UsernameEntry_TextChanged;
         }
 
         private void SetObservables()
         {
+            UsernameEntry.TextChanged += UsernameEntry_TextChanged;
+
             // Set Gesture of Username Entry
             UsernameEntry.Focused += async (s, e) =>
             {
