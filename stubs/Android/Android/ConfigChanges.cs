@@ -1,0 +1,26 @@
+// Headless stand-in for Android.Content.PM.ConfigChanges (Mono.Android): the configuration
+// changes an activity can handle itself; values as on Android.
+using System;
+
+namespace Android.Content.PM
+{
+    [Flags]
+    public enum ConfigChanges
+    {
+        None = 0,
+        Mcc = 1,
+        Mnc = 2,
+        Locale = 4,
+        Touchscreen = 8,
+        Keyboard = 16,
+        KeyboardHidden = 32,
+        Navigation = 64,
+        Orientation = 128,
+        ScreenLayout = 256,
+        UiMode = 512,
+        ScreenSize = 1024,
+        SmallestScreenSize = 2048,
+        Density = 4096,
+        LayoutDirection = 8192,
+    }
+}
