@@ -28,9 +28,7 @@ namespace BriviTec.Mobile.Tests
 
         public AppHost()
         {
-            var folder = Path.Combine(Path.GetTempPath(), "pnf-tests", Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+            var folder = Fresh.DataFolder();
 
             DataFile = Path.Combine(folder, "formulary.json");
             File.Copy(Path.Combine(AppContext.BaseDirectory, "formulary.json"), DataFile);

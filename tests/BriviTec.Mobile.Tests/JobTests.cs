@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using AiForms.Effects;
 using BriviTec.Mobile.Models;
 using BriviTec.Mobile.ViewModels;
@@ -184,7 +185,7 @@ namespace BriviTec.Mobile.Tests
         }
 
         [Fact]
-        public void HowToUseThePnf_OpensEachTopicOnItsBundledFile()
+        public async Task HowToUseThePnf_OpensEachTopicOnItsBundledFile()
         {
             using (var host = StartSignedIn())
             {
@@ -196,7 +197,7 @@ namespace BriviTec.Mobile.Tests
                     var info = host.WaitForPage<HowToUsePnfInfoPage>();
                     host.WaitUntil(() => info.Title == topic.Title, topic.Title);
                     AssertShipsLocalFile(info.FindByName<FormsWebView>("LocalWebView"));
-                    ((HowToUsePnfInfoPage)host.Showing).Navigation.PopAsync().Wait();
+                    await host.Showing.Navigation.PopAsync();
                     host.WaitForPage<HowToUsePnfPage>();
                 }
 
@@ -226,7 +227,7 @@ namespace BriviTec.Mobile.Tests
         }
 
         [Fact]
-        public void Updates_BringTheServersChangesIntoTheSearches_AndAFailureShowsTheAdministratorToast()
+        public async Task Updates_BringTheServersChangesIntoTheSearches_AndAFailureShowsTheAdministratorToast()
         {
             using (var host = StartSignedIn())
             {
@@ -243,7 +244,7 @@ namespace BriviTec.Mobile.Tests
                 Assert.DoesNotContain("Mebendazole", titles);
 
                 host.Server.Dispose();
-                ((SearchPage)host.Showing).Navigation.PopAsync().Wait();
+                await host.Showing.Navigation.PopAsync();
                 SelectMenu(host, "Updates");
                 host.WaitUntil(() => host.Printed.Contains("[Toast] Something went wrong, Please contact your administrator!"),
                     "the administrator toast");

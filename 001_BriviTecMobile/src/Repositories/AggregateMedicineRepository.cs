@@ -104,9 +104,9 @@ namespace BriviTec.Mobile.Repositories
                 // Only leaves become medicines; a category with children is expanded instead.
                 if (!level2Category.IsHasChild)
                 {
-                    // Looks up the existing entry by parent id and Id, so a rerun updates it
-                    // instead of adding a duplicate.
-                    var lastData = medicines.Where(e => e.MedicineId == level2Category.IllnessCategoryId).FirstOrDefault(e => e.Id == level2Category.Id);
+                    // Looks up the existing level-2 entry by parent id and Id, so a rerun updates it
+                    // instead of adding a duplicate; ids are unique only within a level.
+                    var lastData = medicines.Where(e => e.SearchType == SearchEnum.Level2Category).Where(e => e.MedicineId == level2Category.IllnessCategoryId).FirstOrDefault(e => e.Id == level2Category.Id);
 
                     if (lastData == null)
                     {
