@@ -6,8 +6,6 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         /// <summary>
         /// Installs the headless services; calling it again (a second launch in the same process)
         /// just installs fresh ones.
@@ -18,7 +16,6 @@ namespace Xamarin.Forms
             Device.Info = new HeadlessDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HeadlessSystemResourcesProvider>();
-            IsInitialized = true;
         }
     }
 }
