@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using AiForms.Effects;
 using BriviTec.Mobile.Models;
@@ -231,15 +232,22 @@ namespace BriviTec.Mobile.Tests
         {
             using (var host = StartSignedIn())
             {
-                var data = File.ReadAllText(host.DataFile)
-                    .Replace("\"Name\": \"Losartan\"", "\"Name\": \"Losartan Potassium\"")
-                    .Replace("\"IsDisabled\": false, \"Name\": \"Mebendazole\"", "\"IsDisabled\": true, \"Name\": \"Mebendazole\"");
-                File.WriteAllText(host.DataFile, data);
+                var data = JsonNode.Parse(File.ReadAllText(host.DataFile));
+                var medicines = data["SubData"]["Medicines"].AsArray();
+                medicines.Single(e => (string)e["Name"] == "Losartan")["Name"] = "Losartan Potassium";
+                medicines.Single(e => (string)e["Name"] == "Mebendazole")["IsDisabled"] = true;
+                medicines.Add(new JsonObject
+                {
+                    ["Id"] = 7, ["IsDisabled"] = false, ["Name"] = "Enalapril", ["medicine_id"] = 3,
+                    ["UpperCategoryName"] = "Antihypertensives", ["MedicineGenerated"] = "MED-0007"
+                });
+                File.WriteAllText(host.DataFile, data.ToJsonString());
 
                 SelectMenu(host, "Updates");
                 host.WaitUntil(() => host.Printed.Contains("[Toast] Successfully synced data!"), "the sync toast");
                 var titles = OpenSearch(host, "SEARCH BY MEDICINE").Select(e => e.Title).ToList();
                 Assert.Contains("Losartan Potassium", titles);
+                Assert.Contains("Enalapril", titles);
                 Assert.DoesNotContain("Losartan", titles);
                 Assert.DoesNotContain("Mebendazole", titles);
 

@@ -2,10 +2,10 @@
 // doing the navigation the app asks of it:
 // - "app:///A/B/C", or any path from the app while it has no main page, builds a new main page;
 //   the pages replaced are destroyed.
-// - In a path a FlyoutPage (MasterDetailPage) takes the next page as its Detail and a NavigationPage takes it as
-//   its root.
-// - From a FlyoutPage (MasterDetailPage) a path replaces its Detail; from a page inside a NavigationPage it is
-//   pushed there; from any other page it is shown modally.
+// - In a path a FlyoutPage (MasterDetailPage) takes the next page as its Detail and a
+//   NavigationPage takes it as its root.
+// - From a FlyoutPage a path replaces its Detail; from a page inside a NavigationPage it is pushed
+//   there; from any other page it is shown modally.
 // - GoBackAsync removes the page (pushed or modal) and navigates to the page under it again.
 using System;
 using System.Collections.Generic;
@@ -105,7 +105,7 @@ namespace Prism.Navigation
 
         /// <summary>
         /// Creates the pages of a path, last first, so that a NavigationPage gets its root when it is
-        /// made and a FlyoutPage (MasterDetailPage) its Detail.
+        /// made and a FlyoutPage its Detail.
         /// </summary>
         private List<Page> CreatePages(string[] segments)
         {
