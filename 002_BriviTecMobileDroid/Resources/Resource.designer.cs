@@ -7,7 +7,7 @@
 // </auto-generated>
 //------------------------------------------------------------------------------
 // Android resource ids of the Droid head, as Xamarin.Android generates them; only the resources
-// MainActivity uses are listed.
+// MainActivity uses and the drawables the pages name are listed.
 
 #pragma warning disable 1591
 
@@ -19,6 +19,54 @@ namespace BriviTec.Mobile.Droid
         {
             // aapt resource value: 0x7f020000
             public const int icon = 0x7f020000;
+
+            // aapt resource value: 0x7f020001
+            public const int books = 0x7f020001;
+
+            // aapt resource value: 0x7f020002
+            public const int chevron_right = 0x7f020002;
+
+            // aapt resource value: 0x7f020003
+            public const int clipboard = 0x7f020003;
+
+            // aapt resource value: 0x7f020004
+            public const int doh_logo = 0x7f020004;
+
+            // aapt resource value: 0x7f020005
+            public const int error_alert = 0x7f020005;
+
+            // aapt resource value: 0x7f020006
+            public const int fa_key = 0x7f020006;
+
+            // aapt resource value: 0x7f020007
+            public const int fa_search = 0x7f020007;
+
+            // aapt resource value: 0x7f020008
+            public const int fa_user = 0x7f020008;
+
+            // aapt resource value: 0x7f020009
+            public const int footer_logo = 0x7f020009;
+
+            // aapt resource value: 0x7f02000a
+            public const int front_bg = 0x7f02000a;
+
+            // aapt resource value: 0x7f02000b
+            public const int hamburger = 0x7f02000b;
+
+            // aapt resource value: 0x7f02000c
+            public const int home = 0x7f02000c;
+
+            // aapt resource value: 0x7f02000d
+            public const int info = 0x7f02000d;
+
+            // aapt resource value: 0x7f02000e
+            public const int phone = 0x7f02000e;
+
+            // aapt resource value: 0x7f02000f
+            public const int refresh = 0x7f02000f;
+
+            // aapt resource value: 0x7f020010
+            public const int sign_out = 0x7f020010;
         }
 
         public partial class Layout
