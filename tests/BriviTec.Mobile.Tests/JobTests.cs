@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using AiForms.Effects;
+using BriviTec.Mobile.Controls;
 using BriviTec.Mobile.Models;
 using BriviTec.Mobile.ViewModels;
 using BriviTec.Mobile.Views;
@@ -183,6 +184,10 @@ namespace BriviTec.Mobile.Tests
                 Assert.Contains("+63 917 555 0100", texts);
                 Assert.Contains("https://formulary.example.ph", texts);
             }
+
+            // Markup may set the items before the template.
+            var repeater = new RepeaterView { ItemsSource = new[] { "a", "b" }, ItemTemplate = new DataTemplate(typeof(Label)) };
+            Assert.Equal(2, repeater.Children.Count);
         }
 
         [Fact]

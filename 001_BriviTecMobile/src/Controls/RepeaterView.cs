@@ -18,7 +18,8 @@ namespace BriviTec.Mobile.Controls
         /// Bindable property for <see cref="DataTemplate"/> items
         /// </summary>
         public static readonly BindableProperty ItemTemplateProperty =
-            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RepeaterView), null, BindingMode.OneWay, null, null, null, null, null);
+            BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RepeaterView), null, BindingMode.OneWay, null,
+                (bindable, oldValue, newValue) => ItemsChanged(bindable, null, ((RepeaterView)bindable).ItemsSource), null, null, null);
 
         /// <summary>
         /// Bindable property for source items
@@ -73,16 +74,17 @@ namespace BriviTec.Mobile.Controls
         /// <param name="newValue"></param>
         private static void ItemsChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            // All children are rebuilt whenever ItemsSource is replaced; changes inside the same
-            // collection are not tracked.
+            // All children are rebuilt whenever ItemsSource or ItemTemplate is replaced; changes
+            // inside the same collection are not tracked.
             if (!(bindable is RepeaterView panel)) return;
             panel.Children.Clear();
             // Setting ItemsSource to null leaves the view empty.
             if (!(newValue is ICollection collection)) return;
             foreach (object item in collection)
             {
-                // When ViewFor returns null a null child is added.
-                panel.Children.Add(panel.ViewFor(item));
+                // When ViewFor returns null (no ItemTemplate yet) the item gets no child.
+                if (panel.ViewFor(item) is View view)
+                    panel.Children.Add(view);
             }
         }
     }

@@ -32,10 +32,9 @@ namespace BriviTec.Mobile.Services
         }
 
         /// <summary>
-        /// Static, so this one set holds the subscriptions of every ValidationService with the same
-        /// T, and Clear empties it for all of them.
+        /// Holds this instance's subscriptions, so Clear leaves other instances validating.
         /// </summary>
-        private static readonly CompositeDisposable EventSubscriptions = new CompositeDisposable();
+        private readonly CompositeDisposable EventSubscriptions = new CompositeDisposable();
         private readonly T _bindable;
         private readonly IList<IValidationRule> _validationRules;
         private bool _validateOnChanges;
@@ -129,6 +128,7 @@ namespace BriviTec.Mobile.Services
                     break;
 
                 validationRule.Check();
+                IsValid = _validationRules.All(e => e.IsValid);
                 break;
             }
 

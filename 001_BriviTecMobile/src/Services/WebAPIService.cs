@@ -20,7 +20,7 @@ namespace BriviTec.Mobile.Services
             => Environment.GetEnvironmentVariable("PNF_API_BASE_URI") ?? ApiConstants.BaseUri;
 
         /// <summary>
-        /// One handler is shared by every HttpClient this service creates.
+        /// One handler is shared by every HttpClient this service creates, and outlives them.
         /// </summary>
         private readonly ModernHttpClient.NativeMessageHandler _httpMsgHander;
         private readonly JsonSerializer _serializer = new JsonSerializer();
@@ -111,7 +111,7 @@ namespace BriviTec.Mobile.Services
 
         private HttpClient GetHttpClient()
         {
-            return new HttpClient(_httpMsgHander);
+            return new HttpClient(_httpMsgHander, false);
         }
     }
 }

@@ -61,9 +61,10 @@ namespace BriviTec.Mobile.ViewModels
             // main thread because bound collections must be changed there.
             Task.Factory.StartNew(() =>
             {
-                // Get returns null when nothing is cached under "contactdetails", and the
-                // dereferences below would then throw inside the task without reaching the caller.
+                // Get returns null when nothing is cached under "contactdetails"; the lists then
+                // stay as they are.
                 var contactDetails = _barrel.Get<ContactDetails>("contactdetails");
+                if (contactDetails == null) return;
 
                 _deviceService.BeginInvokeOnMainThread(() =>
                 {

@@ -59,6 +59,8 @@ namespace BriviTec.Mobile.ViewModels
 
         public void Search(string searchText)
         {
+            // Nothing to filter until the background load has set the full list.
+            if (DataFullList == null) return;
             var filteredData = DataFullList
                .Where(e => e.Title.ToLower().Contains(searchText.ToLower()));
 
