@@ -26,10 +26,10 @@ namespace BriviTec.Mobile.Repositories
         public void Save(IList<Level1Category> added, IList<Level1Category> updated, IList<Level1Category> disabled)
         {
             var illnessCategories = new List<Level1Category>();
-            var addedIllnessCategories = _barrel.Get<IList<Level1Category>>("Level1Categories");
-            if (addedIllnessCategories != null) 
+            var existingIllnessCategories = _barrel.Get<IList<Level1Category>>("Level1Categories");
+            if (existingIllnessCategories != null) 
             {
-                illnessCategories.AddRange(addedIllnessCategories);
+                illnessCategories.AddRange(existingIllnessCategories);
             }
 
             //Add

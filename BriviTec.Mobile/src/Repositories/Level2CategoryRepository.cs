@@ -28,10 +28,10 @@ namespace BriviTec.Mobile.Repositories
         public void Save(IList<Level2Category> added, IList<Level2Category> updated, IList<Level2Category> disabled)
         {
             var medicineCategories = new List<Level2Category>();
-            var addedMedicineCategories = _barrel.Get<IList<Level2Category>>("Level2Categories");
-            if (addedMedicineCategories != null)
+            var existingMedicineCategories = _barrel.Get<IList<Level2Category>>("Level2Categories");
+            if (existingMedicineCategories != null)
             {
-                medicineCategories.AddRange(addedMedicineCategories);
+                medicineCategories.AddRange(existingMedicineCategories);
             }
             
             //Add

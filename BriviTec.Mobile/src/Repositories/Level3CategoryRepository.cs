@@ -24,10 +24,10 @@ namespace BriviTec.Mobile.Repositories
         {
             var medicines = new List<Level3Category>();
 
-            var existingMedicineSubs = _barrel.Get<IList<Level3Category>>("Level3Categories");
-            if (existingMedicineSubs != null)
+            var existingMedicines = _barrel.Get<IList<Level3Category>>("Level3Categories");
+            if (existingMedicines != null)
             {
-                medicines.AddRange(existingMedicineSubs);
+                medicines.AddRange(existingMedicines);
             }
 
             if (added != null)

@@ -41,15 +41,15 @@ namespace BriviTec.Mobile.Repositories
 
             if (updated != null)
             {
-                foreach (var addedRestricted in updated)
+                foreach (var updatedRestricted in updated)
                 {
                     // Edits in place and re-enables the entry; an updated GeneratedId not in the
                     // cache is dropped.
-                    var restrictedToUpdate = restrictedList.FirstOrDefault(e => e.GeneratedId == addedRestricted.GeneratedId);
+                    var restrictedToUpdate = restrictedList.FirstOrDefault(e => e.GeneratedId == updatedRestricted.GeneratedId);
 
                     if (restrictedToUpdate != null)
                     {
-                        restrictedToUpdate.Name = addedRestricted.Name;
+                        restrictedToUpdate.Name = updatedRestricted.Name;
                         restrictedToUpdate.IsDisabled = false;
                     }
                 }

@@ -47,7 +47,7 @@ namespace BriviTec.Mobile.Services
             };
 
             var jsonPayload = JsonConvert.SerializeObject(payload);
-            var encryptedPayload = jsonPayload.ToBase64();
+            var base64Payload = jsonPayload.ToBase64();
 
             #endregion
 
@@ -55,7 +55,7 @@ namespace BriviTec.Mobile.Services
                 .PostWebDataAsync<ApiRequestResult>(
                     null,
                     "mobile-auth",
-                    $"/{encryptedPayload}");
+                    $"/{base64Payload}");
 
             var descr = webData.Description ?? "Something went wrong!";
 

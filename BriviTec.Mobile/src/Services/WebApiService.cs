@@ -22,12 +22,12 @@ namespace BriviTec.Mobile.Services
         /// <summary>
         /// One handler is shared by every HttpClient this service creates, and outlives them.
         /// </summary>
-        private readonly ModernHttpClient.NativeMessageHandler _httpMsgHander;
+        private readonly ModernHttpClient.NativeMessageHandler _httpMessageHandler;
         private readonly JsonSerializer _serializer = new JsonSerializer();
 
-        public WebApiService(ModernHttpClient.NativeMessageHandler httpMsgHander)
+        public WebApiService(ModernHttpClient.NativeMessageHandler httpMessageHandler)
         {
-            _httpMsgHander = httpMsgHander;
+            _httpMessageHandler = httpMessageHandler;
         }
 
         /// <summary>
@@ -111,7 +111,7 @@ namespace BriviTec.Mobile.Services
 
         private HttpClient GetHttpClient()
         {
-            return new HttpClient(_httpMsgHander, false);
+            return new HttpClient(_httpMessageHandler, false);
         }
     }
 }

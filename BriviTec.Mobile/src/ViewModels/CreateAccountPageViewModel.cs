@@ -27,8 +27,8 @@ namespace BriviTec.Mobile.ViewModels
         private IValidationRule _notEmptyFirstNameRule;
         private IValidationRule _notEmptyMiddleNameRule;
         private IValidationRule _notEmptyLastNameRule;
-        private IValidationRule _nonZeroGenderRule;
-        private IValidationRule _nonZeroOccupationRule;
+        private IValidationRule _notEmptyGenderRule;
+        private IValidationRule _notEmptyOccupationRule;
         private IValidationRule _emailRule;
         private IValidationRule _specifyOccupationRule;
         private string _userName;
@@ -122,14 +122,14 @@ namespace BriviTec.Mobile.ViewModels
 
         public IValidationRule NotEmptyGenderRule
         {
-            get => _nonZeroGenderRule;
-            set => SetProperty(ref _nonZeroGenderRule, value);
+            get => _notEmptyGenderRule;
+            set => SetProperty(ref _notEmptyGenderRule, value);
         }
 
         public IValidationRule NotEmptyOccupationRule
         {
-            get => _nonZeroOccupationRule;
-            set => SetProperty(ref _nonZeroOccupationRule, value);
+            get => _notEmptyOccupationRule;
+            set => SetProperty(ref _notEmptyOccupationRule, value);
         }
 
         public IValidationRule EmailRule

@@ -16,7 +16,7 @@ namespace BriviTec.Mobile.ViewModels
 {
     public class SearchPageViewModel : BaseNavigationViewModel
     {
-        readonly ISearchService _isearchService;
+        readonly ISearchService _searchService;
         readonly IDeviceService _deviceService;
 
         SearchEnum _searchType;
@@ -28,11 +28,11 @@ namespace BriviTec.Mobile.ViewModels
 
         public SearchPageViewModel(INavigationService navigationService,
                                    IDeviceService deviceService,
-                                   ISearchService isearchService)
+                                   ISearchService searchService)
             : base(navigationService)
         {
             _deviceService = deviceService;
-            _isearchService = isearchService;
+            _searchService = searchService;
 
             SelectDataCommand = new DelegateCommand<SearchData>(SelectData);
         }
@@ -113,7 +113,7 @@ namespace BriviTec.Mobile.ViewModels
         {
             Task.Factory.StartNew(() =>
             {                
-                var mappedSearchData = _isearchService.GetMedicines();
+                var mappedSearchData = _searchService.GetMedicines();
 
                 _deviceService.BeginInvokeOnMainThread(()
                     => SetDataFullList(mappedSearchData));
@@ -124,7 +124,7 @@ namespace BriviTec.Mobile.ViewModels
         {
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService.GetLevel1Categories();
+                var mappedSearchData = _searchService.GetLevel1Categories();
 
                 _deviceService.BeginInvokeOnMainThread(()
                   => SetDataFullList(mappedSearchData));
@@ -137,7 +137,7 @@ namespace BriviTec.Mobile.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService
+                var mappedSearchData = _searchService
                     .GetLevel2Categories(searchData);
                 
                 _deviceService.BeginInvokeOnMainThread(()
@@ -151,7 +151,7 @@ namespace BriviTec.Mobile.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService
+                var mappedSearchData = _searchService
                  .GetLevel3Categories(searchData);
 
                 _deviceService.BeginInvokeOnMainThread(()
@@ -165,7 +165,7 @@ namespace BriviTec.Mobile.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService
+                var mappedSearchData = _searchService
                    .GetLevel4Categories(searchData);
 
                 _deviceService.BeginInvokeOnMainThread(()
@@ -179,7 +179,7 @@ namespace BriviTec.Mobile.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService
+                var mappedSearchData = _searchService
                    .GetLevel5Categories(searchData);
 
                 _deviceService.BeginInvokeOnMainThread(()
@@ -191,7 +191,7 @@ namespace BriviTec.Mobile.ViewModels
         {
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService.GetRestrictedList();
+                var mappedSearchData = _searchService.GetRestrictedList();
 
                 _deviceService.BeginInvokeOnMainThread(()
                   => SetDataFullList(mappedSearchData));
@@ -204,7 +204,7 @@ namespace BriviTec.Mobile.ViewModels
 
             Task.Factory.StartNew(() =>
             {
-                var mappedSearchData = _isearchService
+                var mappedSearchData = _searchService
                     .GetRestrictedMedications(searchData);
                 
                 _deviceService.BeginInvokeOnMainThread(()
@@ -232,7 +232,7 @@ namespace BriviTec.Mobile.ViewModels
                     }
                     else
                     {
-                        NavigateToIinfoPage(searchedData, SearchEnum.Level2Category);
+                        NavigateToInfoPage(searchedData, SearchEnum.Level2Category);
                     }
                     break;
                 case SearchEnum.Level3Category:
@@ -242,7 +242,7 @@ namespace BriviTec.Mobile.ViewModels
                     }
                     else
                     {
-                        NavigateToIinfoPage(searchedData, SearchEnum.Level3Category);
+                        NavigateToInfoPage(searchedData, SearchEnum.Level3Category);
                     }
                     break;
                 case SearchEnum.Level4Category:
@@ -252,17 +252,17 @@ namespace BriviTec.Mobile.ViewModels
                     }
                     else
                     {
-                        NavigateToIinfoPage(searchedData, SearchEnum.Level4Category);
+                        NavigateToInfoPage(searchedData, SearchEnum.Level4Category);
                     }
                     break;
                 case SearchEnum.Level5Category:
-                    NavigateToIinfoPage(searchedData, SearchEnum.Level5Category);
+                    NavigateToInfoPage(searchedData, SearchEnum.Level5Category);
                     break;
                 case SearchEnum.Medicine:
-                    NavigateToIinfoPage(searchedData, SearchEnum.Medicine);
+                    NavigateToInfoPage(searchedData, SearchEnum.Medicine);
                     break;
                 case SearchEnum.Restricted:
-                    NavigateToIinfoPage(searchedData, SearchEnum.Restricted);
+                    NavigateToInfoPage(searchedData, SearchEnum.Restricted);
                     break;
             }
         }
@@ -280,7 +280,7 @@ namespace BriviTec.Mobile.ViewModels
                 .NavigateAsync("SearchPage", navParam);
         }
 
-        private void NavigateToIinfoPage(SearchData searchedData, SearchEnum searchType)
+        private void NavigateToInfoPage(SearchData searchedData, SearchEnum searchType)
         {
             var navParam = new NavigationParameters
                 {

@@ -44,13 +44,13 @@ namespace BriviTec.Mobile.Views
         void SetObservables()
         {
             
-            var focused = Observable
+            var usernameFocused = Observable
                 .FromEventPattern<FocusEventArgs>(
                     x => UsernameEntry.Focused += x,
                     x => UsernameEntry.Focused -= x)
                 .Subscribe(HandleFocusEntry);
 
-            var focused2 = Observable
+            var passwordFocused = Observable
                 .FromEventPattern<FocusEventArgs>(
                     x => PasswordEntry.Focused += x,
                     x => PasswordEntry.Focused -= x)
@@ -58,7 +58,7 @@ namespace BriviTec.Mobile.Views
 
 
 
-            var unFocused = Observable
+            var usernameUnfocused = Observable
                 .FromEventPattern<FocusEventArgs>(
                     x => UsernameEntry.Unfocused += x,
                     x => UsernameEntry.Unfocused -= x)
@@ -66,17 +66,17 @@ namespace BriviTec.Mobile.Views
 
 
 
-            var unFocused2 = Observable
+            var passwordUnfocused = Observable
                 .FromEventPattern<FocusEventArgs>(
                     x => PasswordEntry.Unfocused += x,
                     x => PasswordEntry.Unfocused -= x)
                 .Subscribe(HandleUnFocusEntry);
 
 
-            EventSubscriptions.Add(focused);
-            EventSubscriptions.Add(focused2);
-            EventSubscriptions.Add(unFocused);
-            EventSubscriptions.Add(unFocused2);
+            EventSubscriptions.Add(usernameFocused);
+            EventSubscriptions.Add(passwordFocused);
+            EventSubscriptions.Add(usernameUnfocused);
+            EventSubscriptions.Add(passwordUnfocused);
 
             UsernameEntry.TextChanged += UsernameEntry_TextChanged;
 
