@@ -19,7 +19,7 @@ namespace BriviTec.Mobile.Controls
         /// </summary>
         public static readonly BindableProperty ItemTemplateProperty =
             BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(RepeaterView), null, BindingMode.OneWay, null,
-                (bindable, oldValue, newValue) => ItemsChanged(bindable, null, ((RepeaterView)bindable).ItemsSource), null, null, null);
+                (bindable, oldValue, newValue) => ItemsChanged(bindable, null, ((RepeaterView)bindable).ItemsSource));
 
         /// <summary>
         /// Bindable property for source items

@@ -20,7 +20,7 @@ namespace BriviTec.Mobile.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The cast throws unless value is a boxed double.
-            var val = ((double)value);
+            var val = (double)value;
             // Multiplies by 100 with no rounding, e.g. 0.25 gives "25 %"; the number is formatted
             // with the current culture, not the culture argument.
             return $"{val * 100} %";

@@ -22,7 +22,7 @@ namespace BriviTec.Mobile.Extensions
             {
                 // Each call adds one more subscription, so calling this twice on the same list
                 // handles the event twice until the composite is disposed.
-                System.IDisposable disposable = Observable.FromEventPattern<SelectedItemChangedEventArgs>(
+                var disposable = Observable.FromEventPattern<SelectedItemChangedEventArgs>(
                         x => listView.ItemSelected += x,
                         x => listView.ItemSelected -= x)
                     .Subscribe(HandleSelectedItemChanged);

@@ -12,7 +12,7 @@ namespace BriviTec.Mobile.Services
             get
             {
                 if (string.IsNullOrWhiteSpace(_validationMessage))
-                    _validationMessage = $"Minimum length is 3";
+                    _validationMessage = $"Minimum length is {MinimumLength}";
 
                 return _validationMessage;
             }

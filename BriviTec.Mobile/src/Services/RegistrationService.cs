@@ -34,7 +34,7 @@ namespace BriviTec.Mobile.Services
                 }
             }).ToBase64();
 
-            var result = await _webApiService.PostWebDataAsync<BaseResponse>(null, $"mobile-registration", $"/{encodedString}");
+            var result = await _webApiService.PostWebDataAsync<BaseResponse>(null, "mobile-registration", $"/{encodedString}");
 
             var description = result.Description ?? string.Empty;
             if (!description.ToLower().Contains("successfully"))

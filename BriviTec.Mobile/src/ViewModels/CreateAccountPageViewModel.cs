@@ -453,7 +453,7 @@ namespace BriviTec.Mobile.ViewModels
             }
             catch (System.Exception err)
             {
-                #region Notify user to login
+                #region Notify user of the failure
                 loading.Hide();
                 // The toast is not awaited, so the navigation below can begin while it is still
                 // showing.
